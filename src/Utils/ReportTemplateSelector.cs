@@ -1,0 +1,24 @@
+using LineSetting.Models;
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace LineSetting.Utils
+{
+    public class ReportTemplateSelector : DataTemplateSelector
+    {
+        public override DataTemplate SelectTemplate(object item, DependencyObject container)
+        {
+            FrameworkElement element = container as FrameworkElement;
+            ReportVariable import = item as ReportVariable;
+            DataTemplate template = null;
+            if(null != import && null != element)
+            {
+                template = element.FindResource(import.InputType) as DataTemplate;
+            }
+          
+            return template;
+        }
+
+    }
+}

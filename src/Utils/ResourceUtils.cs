@@ -1,0 +1,49 @@
+using LineSetting.Data;
+using System;
+using System.Windows;
+
+namespace LineSetting.Utils
+{
+    public class ResourceUtils
+    {
+        public static string Status(string type, Object value)
+        {
+            if (value != null && value != DBNull.Value)
+            {
+                return Application.Current.FindResource("Lang.Status." + type + "." + value) as string;
+            }
+            else
+            {
+                return value as string;
+            }
+        }
+
+        public static string Enum(string type, Object value)
+        {
+            if (value != null && value != DBNull.Value)
+            {
+                return Application.Current.FindResource("Lang.Enum." + type + "." + value) as string;
+            }
+            else
+            {
+                return value as string;
+            }
+        }
+
+        public static string DataSource(DynamicDataProvider type, Object value)
+        {
+            string re = string.Empty;
+            if (value != null && value != DBNull.Value && type.BankAccount != null)
+            {
+                foreach (var bankAccount in type.BankAccount)
+                {
+                    if (bankAccount.Value == value as string)
+                    {
+                        re= bankAccount.Name;
+                    }
+                }
+            }
+            return re; 
+        } 
+    }
+}
