@@ -1,0 +1,26 @@
+using Microsoft.Practices.Prism.ViewModel;
+using System;
+
+namespace LineSetting.Models
+{
+    /// <summary>
+    /// 可勾选的项
+    /// </summary>
+    [Serializable]
+    public class Selectable : NotificationObject
+    {
+        private bool _isSelected;
+        public bool IsSelected
+        {
+            get
+            {
+                return _isSelected;
+            }
+            set
+            {
+                _isSelected = value;
+                this.RaisePropertyChanged("IsSelected");
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace LineSetting.Models
+{
+    /// <summary>
+    /// 服务提供商
+    /// </summary>
+    public class ServiceProvider : Selectable
+    {
+        public int? Id { get; set; }
+        public string Name { get; set; }
+        public string Address { get; set; }
+        public string Contact { get; set; }
+        public string Phone { get; set; }
+        public string Account { get; set; }
+        public short? Status { get; set; }
+        public string Memo { get; set; }
+    }
+}
