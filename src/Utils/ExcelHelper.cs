@@ -304,7 +304,7 @@ namespace LineSetting.Utils
                     row1.Cells[j].CellStyle = style;
 
                     sheet.AutoSizeColumn(j);
-                    int width = sheet.GetColumnWidth(j) / 256;
+                    int width = (int)(sheet.GetColumnWidth(j) / 256);
                     for (int k = 1; k <= sheet.LastRowNum; k++)
                     {
                         IRow currentRow;

@@ -413,7 +413,7 @@ namespace LineSetting.ViewModels
                         this.DataList = (DataTable)e.Result;
                         this.Id = Converter.Convert<int?>(this.DataList.Rows[0]["ID"].ToString());
                         this.TatalAmount = Converter.Convert<double?>(this.DataList.Rows[0]["AMOUNT"].ToString());
-                        this.PaymentDate = Converter.Convert<DateTime?>(this.DataList.Rows[0]["CREATE_DATE"].ToString());
+                        this.PaymentDate = Converter.Convert<DateTime?>(this.DataList.Rows[0]["TRANSFER_DATE"].ToString());
                         this.PaymentAccountName = Converter.Convert<string>(this.DataList.Rows[0]["SYSTEM_ACCOUNT"].ToString());
                         this.ReferenceNo = Converter.Convert<string>(this.DataList.Rows[0]["REFERENCE_NO"].ToString());
                         this.Payer = Converter.Convert<string>(this.DataList.Rows[0]["CREATE_USER"]);

@@ -116,10 +116,10 @@ namespace LineSetting.ViewModels
                                         name = Converter.Convert<string>(item["Name"]),
                                         account = Converter.Convert<string>(item["Account"]),
                                         password = Converter.Convert<string>(item["Password"]),
-                                        url = Converter.Convert<string>(item["WebSite"]),
+                                        website = Converter.Convert<string>(item["WebSite"]),
                                         address = Converter.Convert<string>(item["Address"]),
-                                        contactName = Converter.Convert<string>(item["Contact"]),
-                                        contactWay = Converter.Convert<string>(item["Phone"]),
+                                        contact = Converter.Convert<string>(item["Contact"]),
+                                        phone = Converter.Convert<string>(item["Phone"]),
                                         cooperationState = CooperationState,
                                         memo = Converter.Convert<string>(item["Memo"])
                                                 };

@@ -271,7 +271,8 @@ namespace LineSetting.ViewModels
 				DataTrackNetwrok = SaveTrackNetwrok;
 				return;
             }
-			DataTrackNetwrok.Select("NAME like '%" + key + "%'");
+			DataTrackNetwrok = SaveTrackNetwrok.Clone();
+			Array.ForEach(SaveTrackNetwrok.Select("NAME like '%" + key + "%'"), DataTrackNetwrok.ImportRow);
 		}
 
 
@@ -284,8 +285,8 @@ namespace LineSetting.ViewModels
 			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingExpression"), "MATCH_EXPRESSION"));
 			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackVariable"), "VARIABLE_EXPRESSION"));
 			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingResult"), "TRACKING_CODE"));
-			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingResultLocal"), "TRACKING_LOCAL"));
-			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingResultStandard"), "TRACKING_STANDARD"));
+			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingResultLocal"), "LOCAL_INFO"));
+			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.TrackMappingResultStandard"), "STANDARD_INFO"));
 			columns.Add(new ExcelGridTextColumn(Language.Get("Lang.State"), "STATUS", new ExcelGridConverter((object value) =>
 			{
 				return ResourceUtils.Status("Default", value);

@@ -564,7 +564,7 @@ namespace LineSetting.ViewModels
             List<DataRow> noExistRows = new List<DataRow>();
             foreach (DataRow item in Data.Rows)
             {
-                if (item["IsSelected"].Equals("True"))
+                if (item["IsSelected"].ToString().Equals("True"))
                 {
                     noExistRows.Add(item);
                 }

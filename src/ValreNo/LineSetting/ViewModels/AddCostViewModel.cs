@@ -340,9 +340,9 @@ namespace LineSetting.ViewModels
                 {
                     if (!string.IsNullOrEmpty(CostFormula.Text))
                     {
-                        var model = new { ServeTypeId = ServeTypeId, name = CostName, type = Type, value = CostFormula.Text };
+                        var model = new { ServeTypeId = ServeTypeId, costName = CostName, type = Type, value = CostFormula.Text };
                        
-                        if (string.IsNullOrEmpty(model.name))
+                        if (string.IsNullOrEmpty(model.costName))
                         {
                            
                             System.Windows.MessageBox.Show(Language.Get("Lang.Alert.Required", "Lang.Name"));
