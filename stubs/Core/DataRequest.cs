@@ -91,6 +91,7 @@ namespace Core.Proxy
                 {
                     table.Load(reader);
                 }
+                table.PrimaryKey = null;
                 foreach (DataColumn c in table.Columns)
                 {
                     c.ColumnName = c.ColumnName.ToUpperInvariant();
@@ -100,7 +101,6 @@ namespace Core.Proxy
                     c.AutoIncrement = false;
                     c.MaxLength = -1;
                 }
-                table.PrimaryKey = null;
                 foreach (var column in columns ?? new DataColumn[0])
                 {
                     if (column != null)
@@ -127,8 +127,9 @@ namespace Core.Proxy
                     // 服务端以此记录操作人
                     request.Headers.Add("Account", Environmental.Account ?? string.Empty);
                     request.Content = new StringContent(json ?? string.Empty, Encoding.UTF8, "application/json");
-                    var response = Http.SendAsync(request, cts.Token).GetAwaiter().GetResult();
-                    var body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                    // 同步发送：DataCache.Load 把线程池限制为 3 个线程，不能在线程池上等待异步回调
+                    var response = Http.Send(request, cts.Token);
+                    var body = new System.IO.StreamReader(response.Content.ReadAsStream(cts.Token)).ReadToEnd();
                     var result = JsonConvert.DeserializeObject<Result<T>>(body);
                     if (result == null)
                     {

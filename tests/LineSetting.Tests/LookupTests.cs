@@ -19,29 +19,32 @@ namespace LineSetting.Tests
         public void DataCacheLoad_FillsEveryCacheWithoutFailure()
         {
             var failed = new List<string>();
+            int finished = 0;
             DataCache.LogHandler = e =>
             {
                 if (e.Type == LoadingEvent.LoadingEventType.Failed)
                 {
                     lock (failed) failed.Add(e.Id + ": " + e.Message);
                 }
+                if (e.Type == LoadingEvent.LoadingEventType.Finish)
+                {
+                    Interlocked.Increment(ref finished);
+                }
             };
             DataCache.Load();
-            Func<bool> loaded = () => DataCache.ExpressModel != null && DataCache.Role != null && DataCache.Organization != null
-                && DataCache.ServiceProvider != null && DataCache.ExpressModelGroup != null && DataCache.ReplenishmentType != null
-                && DataCache.ServiceType != null && DataCache.SortingRule != null && DataCache.Price != null && DataCache.Currency != null
-                && DataCache.Schedule != null && DataCache.User != null && DataCache.Client != null
-                && DataCache.ConnectedServiceProvider != null && DataCache.ConnectedTrackNetwrok != null;
-            for (int i = 0; i < 300 && !loaded(); i++)
+            // Load 把 15 项加载放进线程池，每项结束时报告一次 Finish
+            for (int i = 0; i < 300 && Volatile.Read(ref finished) < 15; i++)
             {
                 Thread.Sleep(100);
             }
             DataCache.LogHandler = null;
+            Assert.Equal(15, finished);
             Assert.Empty(failed);
-            Assert.True(loaded());
+            Assert.All(new[] { DataCache.ExpressModel, DataCache.Role, DataCache.Organization, DataCache.ServiceProvider, DataCache.ExpressModelGroup,
+                DataCache.ReplenishmentType, DataCache.ServiceType, DataCache.SortingRule, DataCache.Price, DataCache.Currency, DataCache.Schedule,
+                DataCache.User, DataCache.Client, DataCache.ConnectedTrackNetwrok }, t => Assert.NotEmpty(t.Rows));
+            Assert.NotEmpty(DataCache.ConnectedServiceProvider);
             Assert.True(DataCache.ServiceProvider.Columns.Contains("IsSelected"));
-            Assert.All(new[] { DataCache.ExpressModel, DataCache.Role, DataCache.ServiceType, DataCache.Price, DataCache.Client },
-                t => Assert.NotEmpty(t.Rows));
             // 跟踪网络：第一行是“无”，其后是服务端给出的网络
             Assert.Equal(Language.Get("Lang.None"), DataCache.ConnectedTrackNetwrok.Rows[0]["Name"]);
             Assert.True(DataCache.ConnectedTrackNetwrok.Rows.Count > 1);
