@@ -59,17 +59,18 @@ namespace Core.Proxy
         {
             var table = Run(sql, args, null);
             var convert = typeof(Converter).GetMethod(nameof(Converter.Convert));
+            // 属性与列的对应只算一次
+            var fields = typeof(T).GetProperties()
+                .Where(p => p.CanWrite && table.Columns.Contains(p.Name))
+                .Select(p => (Property: p, Column: table.Columns[p.Name], Convert: convert.MakeGenericMethod(p.PropertyType)))
+                .ToList();
             var list = new List<T>();
             foreach (DataRow row in table.Rows)
             {
                 var item = new T();
-                foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))
+                foreach (var f in fields)
                 {
-                    var column = table.Columns.Cast<DataColumn>().FirstOrDefault(c => string.Equals(c.ColumnName, property.Name, StringComparison.OrdinalIgnoreCase));
-                    if (column != null)
-                    {
-                        property.SetValue(item, convert.MakeGenericMethod(property.PropertyType).Invoke(null, new[] { row[column] }));
-                    }
+                    f.Property.SetValue(item, f.Convert.Invoke(null, new[] { row[f.Column] }));
                 }
                 list.Add(item);
             }
