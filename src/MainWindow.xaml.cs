@@ -1,4 +1,8 @@
+using System;
+using System.Collections;
 using System.Windows;
+using System.Windows.Controls;
+using LineSetting.Data;
 using LineSetting.ViewModels;
 using LineSetting.Views;
 
@@ -12,6 +16,15 @@ namespace LineSetting
         public MainWindow()
         {
             InitializeComponent();
+        }
+
+        //下拉时重新读取，新建或改名的价格表、新增的服务商即可选
+        private void Box_DropDownOpened(object sender, EventArgs e)
+        {
+            var box = (ComboBox)sender;
+            var id = box.SelectedValue;
+            box.ItemsSource = box == PriceBox ? (IEnumerable)new DynamicDataProvider().Price : new DynamicDataProvider().ServiceProvider;
+            box.SelectedValue = id;
         }
 
         //选中的价格表Id，未选时提示

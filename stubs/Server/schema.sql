@@ -320,10 +320,10 @@ INSERT INTO t_des(name, code, alias, postcode_expression, phone_expression, stat
   ('法国', 'FR', 'France', '^[0-9]{5}$', NULL, 1);
 
 INSERT INTO t_area(price_id, name, area_id, status, charged_mark, estimated_time, weight_limit, length_limit, volume_limit, description, volumetric_method, discount) VALUES
-  (1, '美国', 1, 1, '否', '7-12', 30, 150, 0.5, NULL, 1, NULL),
-  (1, '英国', 2, 1, '否', '5-8', 30, 150, 0.5, NULL, 1, 0.95),
-  (1, '德国', 2, 1, '是', '6-10', 30, 150, 0.5, NULL, 1, NULL),
-  (2, '美国', 1, 1, '否', '10-15', 2, 60, NULL, NULL, 2, NULL);
+  (1, '美国', 1, 1, '否', '7-12', 30, 150, 0.5, NULL, 6000, NULL),
+  (1, '英国', 2, 1, '否', '5-8', 30, 150, 0.5, NULL, 6000, 0.95),
+  (1, '德国', 2, 1, '是', '6-10', 30, 150, 0.5, NULL, 5000, NULL),
+  (2, '美国', 1, 1, '否', '10-15', 2, 60, NULL, NULL, 8000, NULL);
 
 INSERT INTO t_tracking_config(code, name, alias, tracking_status, create_date) VALUES
   ('PICKED_UP', '已揽收', '揽收', 1, TIMESTAMP '2025-01-01 00:00:01'),
