@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 
 namespace LineSetting.Data
@@ -757,6 +758,7 @@ namespace LineSetting.Data
         /// 加载已接入的物流商的跟踪网络
         /// </summary>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static DataTable LoadConnectedTrackNetwrok()
         {
             Stopwatch stopwatch = new Stopwatch();

@@ -42,7 +42,7 @@ namespace LineSetting.Utils
                     if (!string.IsNullOrWhiteSpace(sfd.FileName))
                     {
                         FileStream fs = new FileStream(sfd.FileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                        StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
+                        StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8);
                         //写表头部份，并含编码
                         string data = "";
 
@@ -83,7 +83,7 @@ namespace LineSetting.Utils
 
                         if (MessageBox.Show(Language.Get("Lang.ExportCompletedOpenNow"), Language.Get("Lang.Title.Alert"), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
-                            System.Diagnostics.Process.Start(sfd.FileName);
+                            System.Diagnostics.Process.Start(new ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
                         }
                     }
                 }
@@ -162,7 +162,7 @@ namespace LineSetting.Utils
                 excelGrid.ToExcel(sfd.FileName);
                 if (MessageBox.Show(Language.Get("Lang.ExportCompletedOpenNow"), Language.Get("Lang.Title.Alert"), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
-                    System.Diagnostics.Process.Start(sfd.FileName);
+                    System.Diagnostics.Process.Start(new ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace LineSetting.Utils
                     File.Copy(excelTemplateUrl, save.FileName); //保存文件   
                     if (MessageBox.Show(Language.Get("Lang.DownloadCompletedOpenNow"), Language.Get("Lang.Title.Alert"), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
-                        Process.Start(save.FileName);
+                        Process.Start(new ProcessStartInfo(save.FileName) { UseShellExecute = true });
                     }
                 }
             }

@@ -102,11 +102,14 @@ namespace Core.Proxy
                     c.AutoIncrement = false;
                     c.MaxLength = -1;
                 }
+                // 给出的列排在查询的列之前（导出 CSV 时 IsSelected 不应是最后一列）
+                var ordinal = 0;
                 foreach (var column in columns ?? new DataColumn[0])
                 {
                     if (column != null)
                     {
                         table.Columns.Add(column);
+                        column.SetOrdinal(ordinal++);
                     }
                 }
                 return table;

@@ -176,6 +176,10 @@ namespace LineSetting.Tests
             Assert.Equal("法国", vm.Data.Rows.Cast<DataRow>().Single()["NAME"]);
             vm.Search("");
             Assert.Same(vm.SaveData, vm.Data);
+            // 选中行的计泡方式随下拉框改变，保存时各行提交自己的值
+            vm.Row = vm.Data.DefaultView.Cast<DataRowView>().Single(r => (string)r["NAME"] == "法国");
+            vm.VolumetricMethod = 8000;
+            Assert.Equal(8000, Converter.Convert<int>(vm.Row.Row["VOLUMETRIC_METHOD"]));
 
             Assert.Equal("success", Post("/area/update", new[] { new { area.areaId, area.name, memo = "0", estimatedTime = "9-14", area.weightLimit, area.lengthLimit, area.volumeLimit, area.priceId, area.description, area.chargedMark, discount = (decimal?)null, area.volumetricMethod } }).Status);
             vm.Query();

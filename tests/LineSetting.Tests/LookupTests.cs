@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -48,6 +49,20 @@ namespace LineSetting.Tests
             // 跟踪网络：第一行是“无”，其后是服务端给出的网络
             Assert.Equal(Language.Get("Lang.None"), DataCache.ConnectedTrackNetwrok.Rows[0]["Name"]);
             Assert.True(DataCache.ConnectedTrackNetwrok.Rows.Count > 1);
+        }
+
+        [Fact]
+        public void TrackNetworks_LoadedTogether_AreListedOnce()
+        {
+            // 启动时 DataCache.Load 与跟踪映射页面的构造函数同时加载；先加载一次，使各线程的请求同样快
+            DataCache.LoadConnectedTrackNetwrok();
+            var gate = new ManualResetEventSlim();
+            var threads = Enumerable.Range(0, 4).Select(_ => new Thread(() => { gate.Wait(); DataCache.LoadConnectedTrackNetwrok(); })).ToList();
+            threads.ForEach(t => t.Start());
+            gate.Set();
+            threads.ForEach(t => t.Join());
+            var names = DataCache.ConnectedTrackNetwrok.Rows.Cast<DataRow>().Select(r => r["Name"]).ToList();
+            Assert.Equal(names.Distinct(), names);
         }
 
         [Fact]

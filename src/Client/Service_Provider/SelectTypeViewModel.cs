@@ -148,7 +148,7 @@ namespace LineSetting.ViewModels
         public void OK(Window window)
         {
             var list = this.DataTable.AsEnumerable().Where(i => { return bool.Parse(i["IsSelected"].ToString()); }).ToList();
-            if (list != null)
+            if (list.Count > 0)
             {
                 var names = new List<string>();
                 var ids= new List<string>();

@@ -97,8 +97,11 @@ namespace LineSetting.ViewModels
                             var dic = DataRequest.QueryDictionary($"select * from t_service_provider where name= '{item["Name"].ToString().Replace("'", "''")}'");
                             if (dic != null)
                             {
-                                item["RunStatus"] = 0;
-                                item["RunResult"] = Core.Proxy.Language.Get("Lang.Alert.Existed", "Lang.Permission.R_ServiceProvider");
+                                lock (DataList)
+                                {
+                                    item["RunStatus"] = 0;
+                                    item["RunResult"] = Core.Proxy.Language.Get("Lang.Alert.Existed", "Lang.Permission.R_ServiceProvider");
+                                }
                                 handler.Signal();
                                 continue;
                             }
@@ -130,15 +133,18 @@ namespace LineSetting.ViewModels
                                     }
                                     var props = (string)Newtonsoft.Json.JsonConvert.SerializeObject(serviceProviders);
                                     var result = DataRequest.Post<int?>("/serviceProvider/add", props, 300000, true);
-                                    if (result.Status == "success")
+                                    lock (DataList)
                                     {
-                                        item["RunStatus"] = 1;
-                                        item["RunResult"] = Core.Proxy.Language.Get("Lang.RunSuccess");
-                                    }
-                                    else
-                                    {
-                                        item["RunStatus"] = 0;
-                                        item["RunResult"] = Core.Proxy.Language.Get("Lang.RunFailed");
+                                        if (result.Status == "success")
+                                        {
+                                            item["RunStatus"] = 1;
+                                            item["RunResult"] = Core.Proxy.Language.Get("Lang.RunSuccess");
+                                        }
+                                        else
+                                        {
+                                            item["RunStatus"] = 0;
+                                            item["RunResult"] = Core.Proxy.Language.Get("Lang.RunFailed");
+                                        }
                                     }
                                 }
                                 catch (Exception Ex)

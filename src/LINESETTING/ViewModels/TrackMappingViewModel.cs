@@ -148,7 +148,6 @@ namespace LineSetting.ViewModels
 					{
 						try
 						{
-							DataTable?.Clear();
 							IsLoading = true;
 							DataTable dt = DataRequest.Query(sql, new DataColumn[] { DataColumnUtils.IsSelectedDefaultFalse, DataColumnUtils.MapResult },true);
 							e.Result = dt;

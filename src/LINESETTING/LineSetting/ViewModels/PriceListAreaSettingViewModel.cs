@@ -61,6 +61,10 @@ namespace LineSetting.ViewModels
             set
             {
                 _volumetricMethod = value;
+                if (Row != null)
+                {
+                    Row["VOLUMETRIC_METHOD"] = value;
+                }
                 RaisePropertyChanged("VolumetricMethod");
             }
         }
@@ -317,7 +321,7 @@ namespace LineSetting.ViewModels
                         description = Converter.Convert<string>(row["DESCRIPTION"]),
                         chargedMark = Converter.Convert<string>(row["CHARGED_MARK"]),
                         discount = Converter.Convert<decimal?>(row["DISCOUNT"]),
-                        volumetricMethod = VolumetricMethod,
+                        volumetricMethod = Converter.Convert<int?>(row["VOLUMETRIC_METHOD"]),
                     };
 
                     //校验
@@ -436,6 +440,7 @@ namespace LineSetting.ViewModels
                 dic.Add(Language.Get("Lang.BubbleCountingMethod"), "VOLUMETRIC_METHOD");
                 dic.Add("IsSelected", "IsSelected");
                 dic.Add("STATUS", "STATUS");
+                dic.Add("CODE", "CODE");
                 dic.Add("", "PRICE_ID");
 
                 DataTable dt = ExcelHelper.ExcelToTable(fileDialog.FileName, dic, "");
