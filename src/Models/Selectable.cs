@@ -1,12 +1,10 @@
 using Microsoft.Practices.Prism.ViewModel;
-using System;
 
 namespace LineSetting.Models
 {
     /// <summary>
     /// 可勾选的项
     /// </summary>
-    [Serializable]
     public class Selectable : NotificationObject
     {
         private bool _isSelected;

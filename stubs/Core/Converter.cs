@@ -20,10 +20,6 @@ namespace Core.Proxy
             {
                 if (type == typeof(string))
                     return (T)(object)System.Convert.ToString(value, CultureInfo.InvariantCulture);
-                if (type.IsEnum)
-                    return (T)Enum.Parse(type, value.ToString());
-                if (type == typeof(bool) && value is string b && (b == "0" || b == "1"))
-                    return (T)(object)(b == "1");
                 return (T)System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             }
             catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException)

@@ -15,7 +15,7 @@ namespace Core.Proxy
         /// <summary>
         /// 语言文件路径
         /// </summary>
-        public static string File { get; set; } = Path.Combine(AppContext.BaseDirectory, "Lang", "zh-CN.xaml");
+        private static readonly string File = Path.Combine(AppContext.BaseDirectory, "Lang", "zh-CN.xaml");
 
         private static Dictionary<string, string> Texts
         {

@@ -7,31 +7,26 @@ namespace Microsoft.Practices.Prism.Commands
     public class DelegateCommand<T> : ICommand
     {
         private readonly Action<T> _execute;
-        private readonly Func<T, bool> _canExecute;
 
-        public DelegateCommand(Action<T> execute, Func<T, bool> canExecute = null)
+        public DelegateCommand(Action<T> execute)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
         }
-
-        public event EventHandler CanExecuteChanged;
-
-        public bool CanExecute(T parameter) => _canExecute == null || _canExecute(parameter);
 
         public void Execute(T parameter) => _execute(parameter);
 
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        // 命令总可执行，可执行状态不会改变
+        event EventHandler ICommand.CanExecuteChanged { add { } remove { } }
 
-        bool ICommand.CanExecute(object parameter) => CanExecute(parameter is T t ? t : default(T));
+        bool ICommand.CanExecute(object parameter) => true;
 
         void ICommand.Execute(object parameter) => Execute(parameter is T t ? t : default(T));
     }
 
     public class DelegateCommand : DelegateCommand<object>
     {
-        public DelegateCommand(Action execute, Func<bool> canExecute = null)
-            : base(o => execute(), canExecute == null ? null : new Func<object, bool>(o => canExecute()))
+        public DelegateCommand(Action execute)
+            : base(o => execute())
         {
             if (execute == null) throw new ArgumentNullException(nameof(execute));
         }

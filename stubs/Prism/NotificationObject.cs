@@ -8,20 +8,13 @@ namespace Microsoft.Practices.Prism.ViewModel
     /// <summary>
     /// 属性变更通知基类
     /// </summary>
-    [Serializable]
     public abstract class NotificationObject : INotifyPropertyChanged
     {
-        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         protected virtual void RaisePropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        protected void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
-        {
-            RaisePropertyChanged(PropertySupport.ExtractPropertyName(propertyExpression));
         }
     }
 

@@ -5,7 +5,7 @@ using System.Text.Json;
 using System.Text.Unicode;
 using MySqlConnector;
 
-var cs = Environment.GetEnvironmentVariable("LINESETTING_DB") ?? "Server=127.0.0.1;Port=3316;Database=linesetting;User ID=linesetting;Password=linesetting";
+var cs = "Server=127.0.0.1;Port=3316;Database=linesetting;User ID=linesetting;Password=linesetting";
 var app = WebApplication.Create(args);
 var plain = new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) };
 
@@ -32,21 +32,16 @@ void Map(string path, Func<Req, object> handler) => app.MapPost(path, async (Htt
 Map("/serviceProvider/add", r =>
 {
     var b = r.Body;
-    var name = Req.Need(b, "name");
-    if (r.Count("select count(*) from t_service_provider where name=?", name) > 0) throw new Exception($"服务商 {name} 已存在");
     return r.Insert("insert into t_service_provider(name,address,contact,phone,account,password,website,cooperation_status,discount,memo,status) values(?,?,?,?,?,?,?,?,?,?,1)",
-        name, Req.F(b, "address"), Req.F(b, "contact"), Req.F(b, "phone"), Req.F(b, "account"), Req.F(b, "password"),
+        Req.Need(b, "name"), Req.F(b, "address"), Req.F(b, "contact"), Req.F(b, "phone"), Req.F(b, "account"), Req.F(b, "password"),
         Req.F(b, "website"), Req.F(b, "cooperationState"), Req.F(b, "discount"), Req.F(b, "memo"));
 });
 Map("/serviceProvider/update", r =>
 {
     var b = r.Body;
-    var id = Req.Need(b, "id");
-    var name = Req.Need(b, "name");
-    if (r.Count("select count(*) from t_service_provider where name=? and id<>?", name, id) > 0) throw new Exception($"服务商 {name} 已存在");
     return r.Change("update t_service_provider set name=?,address=?,contact=?,phone=?,account=?,password=?,website=?,cooperation_status=?,discount=?,memo=?,status=nvl(?,status) where id=?",
-        name, Req.F(b, "address"), Req.F(b, "contact"), Req.F(b, "phone"), Req.F(b, "account"), Req.F(b, "password"),
-        Req.F(b, "website"), Req.F(b, "cooperationState"), Req.F(b, "discount"), Req.F(b, "memo"), Req.F(b, "state"), id);
+        Req.Need(b, "name"), Req.F(b, "address"), Req.F(b, "contact"), Req.F(b, "phone"), Req.F(b, "account"), Req.F(b, "password"),
+        Req.F(b, "website"), Req.F(b, "cooperationState"), Req.F(b, "discount"), Req.F(b, "memo"), Req.F(b, "state"), Req.Need(b, "id"));
 });
 Map("/serviceProvider/delete", r => r.Items.Sum(i => r.Change("delete from t_service_provider where id=?", Req.Need(i, "id"))));
 
@@ -54,10 +49,8 @@ Map("/serviceProvider/delete", r => r.Items.Sum(i => r.Change("delete from t_ser
 Map("/serviceProvider/transaction", r =>
 {
     var b = r.Body;
-    var provider = Req.Need(b, "serviceProviderId");
-    if (r.Count("select count(*) from t_service_provider where id=?", provider) == 0) throw new Exception($"服务商 {provider} 不存在");
     return r.Insert("insert into t_service_provider_transaction(service_provider_id,amount,memo,reference_no,system_account,other_account,transfer_date,create_user,create_date) values(?,?,?,?,?,?,?,?,now())",
-        provider, Req.Need(b, "amount"), Req.F(b, "memo"), Req.F(b, "referenceNo"), Req.F(b, "systemAccount"), Req.F(b, "otherAccount"),
+        Req.Need(b, "serviceProviderId"), Req.Need(b, "amount"), Req.F(b, "memo"), Req.F(b, "referenceNo"), Req.F(b, "systemAccount"), Req.F(b, "otherAccount"),
         DateTime.Parse(Req.Need(b, "transferDate").ToString()), r.User);
 });
 Map("/serviceProvider/transactionUpdate", r => r.Change("update t_service_provider_transaction set memo=?,reference_no=?,system_account=? where id=?",
@@ -84,26 +77,22 @@ Map("/serviceProvider/deleteType", r => r.Items.Sum(i =>
 }));
 
 // 服务类型的成本：type 1 时 value 是成本价表 id，type 2 时 value 是公式
-(object, object, object) Cost(Req r, JsonElement b)
+(object, object, object) Cost(JsonElement b)
 {
     var type = Convert.ToInt32(Req.Need(b, "type"));
-    if (type != 1 && type != 2) throw new Exception($"成本类型 {type} 无效");
     var value = Req.Need(b, "value");
-    if (type == 1 && r.Count("select count(*) from t_price where id=?", value) == 0) throw new Exception($"价格表 {value} 不存在");
     return (type, type == 1 ? value : null, type == 2 ? value : null);
 }
 Map("/fm/cost/addConfig", r =>
 {
     var b = r.Body;
-    var serviceType = Req.Need(b, "ServeTypeId");
-    if (r.Count("select count(*) from t_service_type where id=?", serviceType) == 0) throw new Exception($"服务类型 {serviceType} 不存在");
-    var (type, price, formula) = Cost(r, b);
-    return r.Insert("insert into t_cost_config(service_type_id,name,type,price_id,cost_formula) values(?,?,?,?,?)", serviceType, Req.Need(b, "costName"), type, price, formula);
+    var (type, price, formula) = Cost(b);
+    return r.Insert("insert into t_cost_config(service_type_id,name,type,price_id,cost_formula) values(?,?,?,?,?)", Req.Need(b, "ServeTypeId"), Req.Need(b, "costName"), type, price, formula);
 });
 Map("/fm/cost/updateConfig", r =>
 {
     var b = r.Body;
-    var (type, price, formula) = Cost(r, b);
+    var (type, price, formula) = Cost(b);
     return r.Change("update t_cost_config set service_type_id=nvl(?,service_type_id),name=?,type=?,price_id=?,cost_formula=? where id=?",
         Req.F(b, "ServeTypeId"), Req.Need(b, "costName"), type, price, formula, Req.Need(b, "CostId"));
 });
@@ -111,21 +100,16 @@ Map("/fm/cost/deleteConfig", r => r.Items.Sum(i => r.Change("delete from t_cost_
 
 // 价格表：新建的是价格表（type=1）
 object[] Fees(JsonElement b) => new[] { Req.Need(b, "name"), Req.F(b, "customsFee"), Req.F(b, "fuelFee"), Req.F(b, "discount"), Req.F(b, "deliveryFee"), Req.F(b, "deliveryCharges"),
-    Req.F(b, "packagingFee"), Req.F(b, "inspectionFee"), Req.F(b, "otherFee"), Req.F(b, "remoteFee"), Req.F(b, "tarriFfee"), Req.F(b, "nonstandardFee"), Req.F(b, "isEnable") ?? 1 };
+    Req.F(b, "packagingFee"), Req.F(b, "inspectionFee"), Req.F(b, "otherFee"), Req.F(b, "remoteFee"), Req.F(b, "tarriFfee"), Req.F(b, "nonstandardFee"), Req.F(b, "isEnable") };
 Map("/price/add", r => r.Insert("insert into t_price(name,customs_fee,fuel_fee,discount,pick_fee,ship_fee,pack_fee,check_fee,other_fee,remote_fee,tariff_fee,non_standard_fee,status,type,create_user,create_date) values(?,?,?,?,?,?,?,?,?,?,?,?,?,1,?,now())",
     Fees(r.Body).Append(r.User).ToArray()));
 Map("/price/update", r => r.Change("update t_price set name=?,customs_fee=?,fuel_fee=?,discount=?,pick_fee=?,ship_fee=?,pack_fee=?,check_fee=?,other_fee=?,remote_fee=?,tariff_fee=?,non_standard_fee=?,status=?,modify_user=?,modify_date=now() where id=?",
     Fees(r.Body).Append(r.User).Append(Req.Need(r.Body, "id")).ToArray()));
 
 // 价格表分区（memo 带的是分区行的状态）
-object[] Area(JsonElement a) => new[] { Req.Need(a, "areaId"), Req.F(a, "memo") ?? 1, Req.F(a, "estimatedTime"), Req.F(a, "weightLimit"), Req.F(a, "lengthLimit"),
+object[] Area(JsonElement a) => new[] { Req.Need(a, "areaId"), Req.F(a, "memo"), Req.F(a, "estimatedTime"), Req.F(a, "weightLimit"), Req.F(a, "lengthLimit"),
     Req.F(a, "volumeLimit"), Req.F(a, "description"), Req.F(a, "chargedMark"), Req.F(a, "discount"), Req.F(a, "volumetricMethod"), Req.Need(a, "name"), Req.Need(a, "priceId") };
-Map("/area/addBatch", r => r.Items.Sum(a =>
-{
-    var v = Area(a);
-    if (r.Count("select count(*) from t_price where id=?", v[^1]) == 0) throw new Exception($"价格表 {v[^1]} 不存在");
-    return r.Exec("insert into t_area(area_id,status,estimated_time,weight_limit,length_limit,volume_limit,description,charged_mark,discount,volumetric_method,name,price_id) values(?,?,?,?,?,?,?,?,?,?,?,?)", v);
-}));
+Map("/area/addBatch", r => r.Items.Sum(a => r.Exec("insert into t_area(area_id,status,estimated_time,weight_limit,length_limit,volume_limit,description,charged_mark,discount,volumetric_method,name,price_id) values(?,?,?,?,?,?,?,?,?,?,?,?)", Area(a))));
 Map("/area/update", r => r.Items.Sum(a => r.Change("update t_area set area_id=?,status=?,estimated_time=?,weight_limit=?,length_limit=?,volume_limit=?,description=?,charged_mark=?,discount=?,volumetric_method=? where name=? and price_id=?", Area(a))));
 Map("/area/delete", r => r.Change("delete from t_area where name=? and price_id=?", Req.Need(r.Body, "name"), Req.Need(r.Body, "priceId")));
 
@@ -185,8 +169,6 @@ record Req(MySqlConnection Db, MySqlTransaction Tx, JsonElement Body, string Use
     public int Change(string sql, params object[] args) => Exec(sql, args) is > 0 and var n ? n : throw new Exception("记录不存在");
 
     public long Insert(string sql, params object[] args) { using var c = Cmd(sql, args); c.ExecuteNonQuery(); return c.LastInsertedId; }
-
-    public long Count(string sql, params object[] args) { using var c = Cmd(sql, args); return Convert.ToInt64(c.ExecuteScalar()); }
 
     public List<object[]> Rows(string sql)
     {

@@ -36,10 +36,6 @@ namespace LineSetting.Tests
             var provider = new { name, address = "深圳", contact = "张三", phone = "13800000000", account = "acc", website = "https://a.example", password = "pw", cooperationState = "1", discount = (decimal?)0.9m, memo = "备注" };
             Assert.Equal("success", Post("/serviceProvider/add", provider).Status);
 
-            var duplicate = Post("/serviceProvider/add", provider);
-            Assert.NotEqual("success", duplicate.Status);
-            Assert.Contains(name, duplicate.Message);
-
             var row = DataRequest.Query(string.Format(baseSql, $"where t.name like '%{name}%'"), DataColumnUtils.IsSelectedDefaultFalse).Rows.Cast<DataRow>().Single();
             Assert.Equal(false, row["IsSelected"]);
             Assert.Equal("https://a.example", row["WEBSITE"]);
