@@ -176,6 +176,10 @@ namespace LineSetting.Tests
             vm.Row = vm.Data.DefaultView.Cast<DataRowView>().Single(r => (string)r["NAME"] == "法国");
             vm.VolumetricMethod = 8000;
             Assert.Equal(8000, Converter.Convert<int>(vm.Row.Row["VOLUMETRIC_METHOD"]));
+            // 新增行没有计泡方式，选中时不应抛出
+            vm.Add();
+            vm.Row = vm.Data.DefaultView[vm.Data.DefaultView.Count - 1];
+            Assert.Null(vm.VolumetricMethod);
 
             Assert.Equal("success", Post("/area/update", new[] { new { area.areaId, area.name, memo = "0", estimatedTime = "9-14", area.weightLimit, area.lengthLimit, area.volumeLimit, area.priceId, area.description, area.chargedMark, discount = (decimal?)null, area.volumetricMethod } }).Status);
             vm.Query();

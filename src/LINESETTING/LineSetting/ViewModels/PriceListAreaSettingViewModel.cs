@@ -63,7 +63,7 @@ namespace LineSetting.ViewModels
                 _volumetricMethod = value;
                 if (Row != null)
                 {
-                    Row["VOLUMETRIC_METHOD"] = value;
+                    Row["VOLUMETRIC_METHOD"] = (object)value ?? DBNull.Value;
                 }
                 RaisePropertyChanged("VolumetricMethod");
             }
