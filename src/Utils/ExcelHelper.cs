@@ -84,7 +84,7 @@ namespace LineSetting.Utils
                     }
                     if (workbook == null)
                     {
-                        return null;
+                        return dt;
                     }
                     ISheet sheet = workbook.GetSheetAt(0); //获取第一个工作薄
                     IRow headerRow = sheet.GetRow(sheet.FirstRowNum); //首行
@@ -111,7 +111,7 @@ namespace LineSetting.Utils
                         var flag = false;
                         foreach (int j in colIndex)
                         {
-                            dataRow[j] = GetValue(sheet.GetRow(i).GetCell(j));
+                            dataRow[j] = GetValue(sheet.GetRow(i)?.GetCell(j));
                             if (dataRow[j] != null && dataRow[j].ToString() != string.Empty)
                             {
                                 flag = true;
@@ -161,7 +161,7 @@ namespace LineSetting.Utils
                     }
                     if (workbook == null)
                     {
-                        return null;
+                        return dt;
                     }
 
                     foreach (ISheet sheetName in workbook)
@@ -171,7 +171,7 @@ namespace LineSetting.Utils
                         IRow headerRow = sheet.GetRow(sheet.FirstRowNum);
 
                         //创建列头
-                        if (dt.Rows.Count == 0)
+                        if (dt.Columns.Count == 0)
                         {
                             for (int i = 0; i < headerRow.LastCellNum + 1; i++)
                             {
@@ -207,7 +207,7 @@ namespace LineSetting.Utils
                                     }
                                     else
                                     {
-                                        dataRow[j] = GetValue(sheet.GetRow(i).GetCell(j));
+                                        dataRow[j] = GetValue(sheet.GetRow(i)?.GetCell(j));
                                     }
                                     if (dataRow[j] != null && dataRow[j].ToString() != string.Empty)
                                     {
@@ -289,6 +289,10 @@ namespace LineSetting.Utils
             }
 
             //数据  
+            ICellStyle style = workbook.CreateCellStyle();
+            IFont style2 = workbook.CreateFont();
+            style2.FontHeightInPoints = 12;
+            style.SetFont(style2);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 IRow row1 = sheet.CreateRow(i + 1);
@@ -297,10 +301,6 @@ namespace LineSetting.Utils
                     ICell cell = row1.CreateCell(j);
                     cell.SetCellValue(dt.Rows[i][j].ToString());
                     //设置单元格高度
-                    ICellStyle style = workbook.CreateCellStyle();
-                    IFont style2 = workbook.CreateFont();
-                    style2.FontHeightInPoints = 12;
-                    style.SetFont(style2);
                     row1.Cells[j].CellStyle = style;
 
                     sheet.AutoSizeColumn(j);

@@ -69,7 +69,9 @@ namespace LineSetting.Utils
                             {
                                 if (dt.Columns[j].ColumnName.ToString() != "IsSelected")
                                 {
-                                    data += dt.Rows[i][j].ToString();
+                                    string value = dt.Rows[i][j].ToString();
+                                    //含逗号、引号或换行的值加引号
+                                    data += value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
                                     if (j < dt.Columns.Count - 1)
                                     {
                                         data += ",";
@@ -90,6 +92,8 @@ namespace LineSetting.Utils
                 catch (Exception ex)
                 {
                     string message = ex.Message;
+                    MessageBox.Show(Language.Get("Lang.ExportFailed") + ":" + message);
+                    return false;
                 }
             }
             return true;

@@ -168,12 +168,17 @@ namespace LineSetting.Tests
             Assert.Equal(6000, Converter.Convert<int>(row["VOLUMETRIC_METHOD"]));
             Assert.Equal(false, row["IsSelected"]);
 
+            // 搜索前的修改和新增行在清空搜索后仍在
+            row["ESTIMATED_TIME"] = "7-9";
+            vm.Add();
             vm.Search("法");
             Assert.Equal("法国", vm.Data.Rows.Cast<DataRow>().Single()["NAME"]);
             vm.Search("");
             Assert.Same(vm.SaveData, vm.Data);
+            Assert.Equal("7-9", vm.Data.Rows.Cast<DataRow>().Single(r => r["NAME"] as string == "法国")["ESTIMATED_TIME"]);
+            Assert.Contains(vm.Data.Rows.Cast<DataRow>(), r => r["NAME"] == DBNull.Value);
             // 选中行的计泡方式随下拉框改变，保存时各行提交自己的值
-            vm.Row = vm.Data.DefaultView.Cast<DataRowView>().Single(r => (string)r["NAME"] == "法国");
+            vm.Row = vm.Data.DefaultView.Cast<DataRowView>().Single(r => r["NAME"] as string == "法国");
             vm.VolumetricMethod = 8000;
             Assert.Equal(8000, Converter.Convert<int>(vm.Row.Row["VOLUMETRIC_METHOD"]));
             // 新增行没有计泡方式，选中时不应抛出
@@ -226,6 +231,9 @@ namespace LineSetting.Tests
             vm.TrackNetwrok("YAN");
             Assert.Equal(new[] { "YANWEN" }, vm.DataTrackNetwrok.Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
             vm.TrackNetwrok("没有这个网络");
+            Assert.Empty(vm.DataTrackNetwrok.Rows);
+            // 过滤表达式的特殊字符按字面匹配
+            vm.TrackNetwrok("O'[]*%");
             Assert.Empty(vm.DataTrackNetwrok.Rows);
             vm.TrackNetwrok(Language.Get("Lang.None"));
             Assert.Same(vm.SaveTrackNetwrok, vm.DataTrackNetwrok);

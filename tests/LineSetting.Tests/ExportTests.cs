@@ -68,6 +68,8 @@ namespace LineSetting.Tests
             Assert.Equal("目的地", sheet.GetRow(0).GetCell(1).StringCellValue);
             Assert.Equal("3", sheet.GetRow(1).GetCell(0).StringCellValue);
             Assert.Equal("美国", sheet.GetRow(1).GetCell(1).StringCellValue);
+            // 各单元格共用一个样式：默认样式之外只有一个
+            Assert.Equal(2, sheet.Workbook.NumCellStyles);
         }
 
         [Fact]

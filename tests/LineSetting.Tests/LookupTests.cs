@@ -85,6 +85,19 @@ namespace LineSetting.Tests
             Assert.NotEmpty(plain.OrderTracksList);
             Assert.NotEmpty(plain.Destination);
             Assert.NotEmpty(plain.ConnectedServiceProvider);
+            Assert.NotEqual(Language.Get("Lang.None"), plain.OrderTracks.Rows[0]["NAME"]);
+        }
+
+        [Fact]
+        public void DynamicDataProvider_OptionalNone_IsNotAddedToTheCache()
+        {
+            // 每次读取都只有一个“无”，缓存本身不变
+            var cached = new DynamicDataProvider { Cache = true, Optional = true };
+            Assert.Equal(cached.Role.Rows.Count, cached.Role.Rows.Count);
+            Assert.Equal(cached.OrderTracks.Rows.Count, cached.OrderTracks.Rows.Count);
+            Assert.Equal(cached.ConnectedServiceProvider.Count, cached.ConnectedServiceProvider.Count);
+            Assert.DoesNotContain(DataCache.Role.Rows.Cast<DataRow>(), r => r["NAME"] as string == Language.Get("Lang.None"));
+            Assert.DoesNotContain(DataCache.ConnectedServiceProvider, p => p.Name == Language.Get("Lang.None"));
         }
 
         [Fact]

@@ -147,8 +147,8 @@ namespace LineSetting.ViewModels
 
         public void OK(Window window)
         {
-            var list = this.DataTable.AsEnumerable().Where(i => { return bool.Parse(i["IsSelected"].ToString()); }).ToList();
-            if (list.Count > 0)
+            var list = this.DataTable?.AsEnumerable().Where(i => { return bool.Parse(i["IsSelected"].ToString()); }).ToList();
+            if (list?.Count > 0)
             {
                 var names = new List<string>();
                 var ids= new List<string>();

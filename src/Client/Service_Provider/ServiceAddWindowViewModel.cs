@@ -411,6 +411,11 @@ namespace LineSetting.ViewModels
                     {
 
                         this.DataList = (DataTable)e.Result;
+                        if (this.DataList == null)
+                        {
+                            this.IsLoading = false;
+                            return;
+                        }
                         this.Id = Converter.Convert<int?>(this.DataList.Rows[0]["ID"].ToString());
                         this.TatalAmount = Converter.Convert<double?>(this.DataList.Rows[0]["AMOUNT"].ToString());
                         this.PaymentDate = Converter.Convert<DateTime?>(this.DataList.Rows[0]["TRANSFER_DATE"].ToString());

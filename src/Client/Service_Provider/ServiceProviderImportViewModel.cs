@@ -94,14 +94,14 @@ namespace LineSetting.ViewModels
                         CountdownEvent handler = new CountdownEvent(list.Count);
                         foreach (var item in list)
                         {
-                            var dic = DataRequest.QueryDictionary($"select * from t_service_provider where name= '{item["Name"].ToString().Replace("'", "''")}'");
+                            var dic = DataRequest.QueryDictionary("select * from t_service_provider where name= ?", new object[] { item["Name"].ToString() });
                             if (dic != null)
                             {
-                                lock (DataList)
+                                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                 {
                                     item["RunStatus"] = 0;
                                     item["RunResult"] = Core.Proxy.Language.Get("Lang.Alert.Existed", "Lang.Permission.R_ServiceProvider");
-                                }
+                                });
                                 handler.Signal();
                                 continue;
                             }
@@ -133,7 +133,7 @@ namespace LineSetting.ViewModels
                                     }
                                     var props = (string)Newtonsoft.Json.JsonConvert.SerializeObject(serviceProviders);
                                     var result = DataRequest.Post<int?>("/serviceProvider/add", props, 300000, true);
-                                    lock (DataList)
+                                    System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                     {
                                         if (result.Status == "success")
                                         {
@@ -145,15 +145,15 @@ namespace LineSetting.ViewModels
                                             item["RunStatus"] = 0;
                                             item["RunResult"] = Core.Proxy.Language.Get("Lang.RunFailed");
                                         }
-                                    }
+                                    });
                                 }
                                 catch (Exception Ex)
                                 {
-                                    lock (DataList)
+                                    System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                     {
                                         item["RunStatus"] = 0;
                                         item["RunResult"] = Core.Proxy.Language.Get("Lang.RunFailed");
-                                    }
+                                    });
                                 }
                                 finally
                                 {

@@ -271,7 +271,7 @@ namespace LineSetting.ViewModels
 				return;
             }
 			DataTrackNetwrok = SaveTrackNetwrok.Clone();
-			Array.ForEach(SaveTrackNetwrok.Select("NAME like '%" + key + "%'"), DataTrackNetwrok.ImportRow);
+			Array.ForEach(SaveTrackNetwrok.Select("NAME like '%" + System.Text.RegularExpressions.Regex.Replace(key, @"[\[\]*%]", "[$0]").Replace("'", "''") + "%'"), DataTrackNetwrok.ImportRow);
 		}
 
 

@@ -116,6 +116,7 @@ namespace LineSetting.Data
 
                 if (Optional)
                 {
+                    table = table.Copy();
                     var newrow = table.NewRow();
                     newrow["NAME"] = Language.Get("Lang.None");
                     table.Rows.InsertAt(newrow, 0);
@@ -523,6 +524,7 @@ namespace LineSetting.Data
 
                 if (Optional && result != null)
                 {
+                    result = result.ToList();
                     result.Insert(0, new ServiceProviderConnectionMessage { Name = Language.Get("Lang.None") });
                 }
                 return result;
@@ -655,9 +657,13 @@ namespace LineSetting.Data
                 {
                     table = DataCache.LoadOrderTrack();
                 }
-                var newrow = table.NewRow();
-                newrow["NAME"] = Language.Get("Lang.None");
-                table.Rows.InsertAt(newrow, 0);
+                if (Optional)
+                {
+                    table = table.Copy();
+                    var newrow = table.NewRow();
+                    newrow["NAME"] = Language.Get("Lang.None");
+                    table.Rows.InsertAt(newrow, 0);
+                }
                 return table;
             }
         }

@@ -263,8 +263,7 @@ namespace LineSetting.ViewModels
             Data = DataRequest.Query(sqlPL, new object[] {Id},
                 DataColumnUtils.IsSelectedDefaultFalse, true);
 
-            SaveData = DataRequest.Query(sqlPL, new object[] {Id},
-                DataColumnUtils.IsSelectedDefaultFalse, true);
+            SaveData = Data;
         }
 
         /// <summary>
@@ -338,6 +337,12 @@ namespace LineSetting.ViewModels
                     if (areaAddParam.areaId == null)
                     {
                         errorsMessage += Language.Get("Lang.Alert.Required", "Lang.Partition") + "\r\n";
+                    }
+
+                    //校验不通过的行不提交
+                    if (string.IsNullOrWhiteSpace(areaAddParam.name) || areaAddParam.areaId == 0 || areaAddParam.areaId == null)
+                    {
+                        continue;
                     }
 
                     areaAdd.Add(areaAddParam);
@@ -447,6 +452,7 @@ namespace LineSetting.ViewModels
                 try
                 {
                     Data = dt.Clone();
+                    SaveData = Data;
 
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {

@@ -598,7 +598,7 @@ namespace LineSetting.ViewModels
         public void AddCost()
         {
             AddCostWindow typeWindow = new AddCostWindow();
-            if (!Converter.Convert<int?>(Row["ID"]).HasValue)
+            if (Row == null || !Converter.Convert<int?>(Row["ID"]).HasValue)
             {
                 System.Windows.MessageBox.Show(Language.Get("Lang.Alert.FirstAdd", "Lang.Enum.OrderEditField.2"));
                 return;
@@ -614,7 +614,7 @@ namespace LineSetting.ViewModels
 
         public void UpdateCost()
         {
-            if (CostData.Rows == null)
+            if (CostData == null)
             {
                 return;
             }
@@ -631,7 +631,7 @@ namespace LineSetting.ViewModels
                 }
                 AddCostWindow typeWindow = new AddCostWindow();
                 (typeWindow.DataContext as AddCostViewModel).ServeTypeId = Converter.Convert<int?>(Row["ID"]);
-                (typeWindow.DataContext as AddCostViewModel).CostId = Converter.Convert<int?>(CostRow["ID"]);
+                (typeWindow.DataContext as AddCostViewModel).CostId = Converter.Convert<int?>(rows[0]["ID"]);
                 (typeWindow.DataContext as AddCostViewModel).OperType = "Mod";
                 typeWindow.ShowDialog();
                 if (typeWindow.DialogResult == false)

@@ -298,7 +298,7 @@ namespace LineSetting.ViewModels
                     string message = null;
                     var localprice = this.PriceData?.AsEnumerable().Where(i => i["IsSelected"].ToString() == "True").Select(i => i["Id"].ToString());
 
-                    if (localprice != null && localprice.Count() >= 0)
+                    if (localprice != null && localprice.Count() > 0)
                     {
                         if (string.IsNullOrEmpty(CostName))
                         {
@@ -331,6 +331,10 @@ namespace LineSetting.ViewModels
                         }
 
                     }
+                    else
+                    {
+                        System.Windows.MessageBox.Show(Language.Get("Lang.PleaseCheckTheData"));
+                    }
                 }
                 #endregion
                 /// <summary>
@@ -353,15 +357,13 @@ namespace LineSetting.ViewModels
                         var result = Core.Proxy.DataRequest.Post<int?>("/fm/cost/addConfig", json, 300000, true);
                         if (result.Status == "success")
                         {
-                            if (result.Status == "success")
-                            {
-                                System.Windows.MessageBox.Show(Language.Get("Lang.SaveSuccess"));
-                            }
-                            else
-                            {
-                                System.Windows.MessageBox.Show(result.Message.ToString());
+                            System.Windows.MessageBox.Show(Language.Get("Lang.SaveSuccess"));
+                            win.Close();
+                        }
+                        else
+                        {
+                            System.Windows.MessageBox.Show(result.Message.ToString());
 
-                            }
                         }
                     }
                 }
