@@ -324,6 +324,7 @@ namespace LineSetting.ViewModels
                     };
 
                     //校验
+                    var errorsLength = errorsMessage.Length;
                     if (string.IsNullOrWhiteSpace(areaAddParam.name))
                     {
                         errorsMessage += Language.Get("Lang.Alert.Required", "Lang.Des") + "\r\n";
@@ -340,7 +341,7 @@ namespace LineSetting.ViewModels
                     }
 
                     //校验不通过的行不提交
-                    if (string.IsNullOrWhiteSpace(areaAddParam.name) || areaAddParam.areaId == 0 || areaAddParam.areaId == null)
+                    if (errorsMessage.Length > errorsLength)
                     {
                         continue;
                     }
