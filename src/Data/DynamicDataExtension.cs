@@ -174,13 +174,13 @@ namespace LineSetting.Data
             {
                 if (Type != null)
                 {
-                    DynamicDataProvider redundancyProvider = new DynamicDataProvider();
-                    redundancyProvider.Cache = Cache;
-                    redundancyProvider.Optional = Optional;
-                    var property = redundancyProvider.GetType().GetProperty(Type.ToString());
+                    DynamicDataProvider provider = new DynamicDataProvider();
+                    provider.Cache = Cache;
+                    provider.Optional = Optional;
+                    var property = provider.GetType().GetProperty(Type.ToString());
                     if (property != null)
                     {
-                        return property.GetValue(redundancyProvider);
+                        return property.GetValue(provider);
                     }
                     return null;
                 }

@@ -52,10 +52,10 @@ namespace LineSetting.Data
             get
             {
                 DataTable table = null;
-                string[] serviceType = DataRequest.QueryOne<string>(string.Format("select t.value from t_config t where t.key='cost.type'")).Split(new char[] { ',' });
+                string[] costTypes = DataRequest.QueryOne<string>(string.Format("select t.value from t_config t where t.key='cost.type'")).Split(new char[] { ',' });
                 table = new DataTable();
                 table.Columns.Add("Name", typeof(string));
-                foreach (var item in serviceType)
+                foreach (var item in costTypes)
                 {
                     DataRow newrow = table.NewRow();
                     newrow["Name"] = Converter.Convert<string>(item);

@@ -26,9 +26,9 @@ namespace LineSetting.Data
 			{
 				Optional = Optional
 			};
-			var obj = provider.GetType().GetProperty(Type.ToString());
-			if (obj != null)
-				return obj.GetValue(provider);
+			var property = provider.GetType().GetProperty(Type.ToString());
+			if (property != null)
+				return property.GetValue(provider);
 			return null;
 		}
 

@@ -12,7 +12,7 @@ namespace LineSetting.Ext
 
         public static object GetNewValue(DependencyObject obj)
         {
-            return (object)obj.GetValue(NewValueProperty);
+            return obj.GetValue(NewValueProperty);
         }
 
         public static void SetNewValue(DependencyObject obj, object value)
@@ -28,7 +28,7 @@ namespace LineSetting.Ext
 
         public static object GetOldValue(DependencyObject obj)
         {
-            return (object)obj.GetValue(OldValueProperty);
+            return obj.GetValue(OldValueProperty);
         }
 
         public static void SetOldValue(DependencyObject obj, object value)

@@ -76,9 +76,9 @@ namespace LineSetting.Ext
             foreach (var item in grid.Items)
             {
                 var isSelected = selectedItems.Contains(item);
-                if (item is System.Data.DataRowView tmp)
+                if (item is System.Data.DataRowView rowView)
                 {
-                    tmp.Row["IsSelected"] = isSelected;
+                    rowView.Row["IsSelected"] = isSelected;
                 }
                 else if (item is Models.Selectable s)
                 {

@@ -164,10 +164,9 @@ namespace LineSetting.Utils
                         return dt;
                     }
 
-                    foreach (ISheet sheetName in workbook)
+                    foreach (ISheet sheet in workbook)
                     {
-                        ISheet sheet = sheetName;
-                        string areaName = Regex.Replace(sheetName.SheetName, "[^0-9]+", "");
+                        string areaName = Regex.Replace(sheet.SheetName, "[^0-9]+", "");
                         IRow headerRow = sheet.GetRow(sheet.FirstRowNum);
 
                         //创建列头
@@ -290,9 +289,9 @@ namespace LineSetting.Utils
 
             //数据  
             ICellStyle style = workbook.CreateCellStyle();
-            IFont style2 = workbook.CreateFont();
-            style2.FontHeightInPoints = 12;
-            style.SetFont(style2);
+            IFont font = workbook.CreateFont();
+            font.FontHeightInPoints = 12;
+            style.SetFont(font);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 IRow row1 = sheet.CreateRow(i + 1);

@@ -91,8 +91,7 @@ namespace LineSetting.Utils
                 }
                 catch (Exception ex)
                 {
-                    string message = ex.Message;
-                    MessageBox.Show(Language.Get("Lang.ExportFailed") + ":" + message);
+                    MessageBox.Show(Language.Get("Lang.ExportFailed") + ":" + ex.Message);
                     return false;
                 }
             }
@@ -137,8 +136,7 @@ namespace LineSetting.Utils
             }
             catch (Exception ex)
             {
-                string message = ex.Message;
-                MessageBox.Show(Language.Get("Lang.ExportFailed") + ":" + Language.Get("Lang.CloseFile") + ":" + message);
+                MessageBox.Show(Language.Get("Lang.ExportFailed") + ":" + Language.Get("Lang.CloseFile") + ":" + ex.Message);
             }
 
         }
@@ -205,7 +203,6 @@ namespace LineSetting.Utils
             }
             catch (Exception ex)
             {
-                string message = ex.Message;
                 MessageBox.Show(Language.Get("Lang.ExcelError") + ex.Message);
             }
         }

@@ -10,11 +10,11 @@ namespace LineSetting.Utils
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
             FrameworkElement element = container as FrameworkElement;
-            ReportVariable import = item as ReportVariable;
+            ReportVariable variable = item as ReportVariable;
             DataTemplate template = null;
-            if(null != import && null != element)
+            if(null != variable && null != element)
             {
-                template = element.FindResource(import.InputType) as DataTemplate;
+                template = element.FindResource(variable.InputType) as DataTemplate;
             }
           
             return template;

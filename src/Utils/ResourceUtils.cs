@@ -30,12 +30,12 @@ namespace LineSetting.Utils
             }
         }
 
-        public static string DataSource(DynamicDataProvider type, Object value)
+        public static string DataSource(DynamicDataProvider provider, Object value)
         {
             string re = string.Empty;
-            if (value != null && value != DBNull.Value && type.BankAccount != null)
+            if (value != null && value != DBNull.Value && provider.BankAccount != null)
             {
-                foreach (var bankAccount in type.BankAccount)
+                foreach (var bankAccount in provider.BankAccount)
                 {
                     if (bankAccount.Value == value as string)
                     {

@@ -207,8 +207,8 @@ namespace LineSetting.ViewModels
                 return;
             }
             this.PriceData = this.SavePriceData.Clone();
-            var costName = this.SavePriceData.AsEnumerable().Where(i => i["Name"].ToString().Contains(text)).ToList();
-            foreach (DataRow item in costName)
+            var matchingRows = this.SavePriceData.AsEnumerable().Where(i => i["Name"].ToString().Contains(text)).ToList();
+            foreach (DataRow item in matchingRows)
             {
                 this.PriceData.ImportRow(item);
             }
@@ -217,33 +217,33 @@ namespace LineSetting.ViewModels
 
         public void Load()
         {
-            var dt1 = new DataTable();
-            dt1.Columns.Add("IsSelected", typeof(bool));
-            dt1.Columns.Add("Id", typeof(int));
-            dt1.Columns.Add("Name", typeof(string));
+            var priceTable = new DataTable();
+            priceTable.Columns.Add("IsSelected", typeof(bool));
+            priceTable.Columns.Add("Id", typeof(int));
+            priceTable.Columns.Add("Name", typeof(string));
 
-            var PriceData = new DynamicDataProvider().SupplierCost;
+            var supplierCosts = new DynamicDataProvider().SupplierCost;
 
 
             if ((this.OperType ?? "") == "Mod")
             {
-                 PriceData = PriceData.Where(i => i.Id.Equals(CostId)).ToList();  
+                 supplierCosts = supplierCosts.Where(i => i.Id.Equals(CostId)).ToList();  
                 this.InitData();
 
             }
 
             foreach (var item in new DynamicDataProvider().SupplierCost)
             {
-                DataRow row = dt1.NewRow();
+                DataRow row = priceTable.NewRow();
                 row["Id"] = item.Id.ToString();
                 row["Name"] = item.Name.ToString();
                 row["IsSelected"] = false;
-                dt1.Rows.Add(row);
+                priceTable.Rows.Add(row);
             }
 
-            this.PriceData = dt1;
+            this.PriceData = priceTable;
 
-            this.SavePriceData = dt1;
+            this.SavePriceData = priceTable;
         }
 
       
@@ -254,8 +254,8 @@ namespace LineSetting.ViewModels
             {
                 return;
             }
-            var dataset = Core.Proxy.DataRequest.Query(string.Format("select * from t_cost_config where id='{0}'",CostId));
-            foreach (DataRow item in dataset.Rows)
+            var configTable = Core.Proxy.DataRequest.Query(string.Format("select * from t_cost_config where id='{0}'",CostId));
+            foreach (DataRow item in configTable.Rows)
             {
                 CostName = item["NAME"].ToString();
                 Type = Core.Proxy.Converter.Convert<int>(item["TYPE"].ToString());
@@ -296,9 +296,9 @@ namespace LineSetting.ViewModels
                 if (Type.Equals(1))
                 {
                     string message = null;
-                    var localprice = this.PriceData?.AsEnumerable().Where(i => i["IsSelected"].ToString() == "True").Select(i => i["Id"].ToString());
+                    var selectedPriceIds = this.PriceData?.AsEnumerable().Where(i => i["IsSelected"].ToString() == "True").Select(i => i["Id"].ToString());
 
-                    if (localprice != null && localprice.Count() > 0)
+                    if (selectedPriceIds != null && selectedPriceIds.Count() > 0)
                     {
                         if (string.IsNullOrEmpty(CostName))
                         {
@@ -306,7 +306,7 @@ namespace LineSetting.ViewModels
                             return;
                         }
 
-                        foreach (var item in localprice)
+                        foreach (var item in selectedPriceIds)
                         {
                             var json = JsonConvert.SerializeObject(new { ServeTypeId = ServeTypeId, costName = CostName, type = Type, value = item });
 

@@ -458,21 +458,21 @@ namespace LineSetting.ViewModels
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         dt.Rows[i]["STATUS"] = 1;
-                        string sql = string.Empty;
+                        string desName = string.Empty;
                         Dictionary<string, object> DesInfo = new Dictionary<string, object>();
                         if (!string.IsNullOrWhiteSpace(dt.Rows[i]["NAME"].ToString()))
                         {
-                            sql = dt.Rows[i]["NAME"].ToString().Trim();
+                            desName = dt.Rows[i]["NAME"].ToString().Trim();
                         }
 
-                        DesInfo = (Dictionary<string, object>) DataRequest.QueryDictionary(
+                        DesInfo = DataRequest.QueryDictionary(
                             @"
                                                 select 
                                                 t.id,
                                                 t.name
                                                 from t_des t 
                                                 where
-                                                t.status = 1 and t.name=? order by t.name asc", new object[] {sql}, true);
+                                                t.status = 1 and t.name=? order by t.name asc", new object[] {desName}, true);
                         if (DesInfo["NAME"] == null)
                         {
                             textBox += string.Format(dt.Rows[i]["NAME"].ToString() + ":" +
@@ -573,20 +573,20 @@ namespace LineSetting.ViewModels
                 return;
             }
 
-            List<DataRow> noExistRows = new List<DataRow>();
+            List<DataRow> selectedRows = new List<DataRow>();
             foreach (DataRow item in Data.Rows)
             {
                 if (item["IsSelected"].ToString().Equals("True"))
                 {
-                    noExistRows.Add(item);
+                    selectedRows.Add(item);
                 }
             }
 
-            foreach (DataRow noExistRow in noExistRows)
+            foreach (DataRow selectedRow in selectedRows)
             {
                 string json = JsonConvert.SerializeObject(new
                 {
-                    name = noExistRow["NAME"] == null ? "" : noExistRow["NAME"].ToString(),
+                    name = selectedRow["NAME"] == null ? "" : selectedRow["NAME"].ToString(),
                     priceId = Id,
                 });
                 var result =
@@ -594,11 +594,11 @@ namespace LineSetting.ViewModels
                         true);
                 if (result.Status == "success")
                 {
-                    Data.Rows.Remove(noExistRow);
+                    Data.Rows.Remove(selectedRow);
                 }
                 else
                 {
-                    textBlock += noExistRow["NAME"] == null ? "" : noExistRow["NAME"].ToString() + result.Message + "\r\n";
+                    textBlock += selectedRow["NAME"] == null ? "" : selectedRow["NAME"].ToString() + result.Message + "\r\n";
                 }
             }
 

@@ -313,8 +313,8 @@ namespace LineSetting.ViewModels
                 }
                 try
                 {
-                    var jJson = Newtonsoft.Json.JsonConvert.SerializeObject(param);
-                    var result = DataRequest.Post<int?>("/price/add", jJson, 300 * 1000, true);
+                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(param);
+                    var result = DataRequest.Post<int?>("/price/add", json, 300 * 1000, true);
                     if (result.Status == "success")
                     {
                         Toast.Show(Language.Get("Lang.SaveSuccess"));
@@ -341,8 +341,8 @@ namespace LineSetting.ViewModels
                 }
                 try
                 {
-                    var jJson = Newtonsoft.Json.JsonConvert.SerializeObject(param);
-                    var result = DataRequest.Post<int?>("/price/update", jJson, 300 * 1000, true);
+                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(param);
+                    var result = DataRequest.Post<int?>("/price/update", json, 300 * 1000, true);
                     if (result.Status == "success")
                     {
                         Toast.Show(Language.Get("Lang.SaveSuccess"));

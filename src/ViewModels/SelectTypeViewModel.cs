@@ -152,11 +152,11 @@ namespace LineSetting.ViewModels
             {
                 var names = new List<string>();
                 var ids= new List<string>();
-                foreach (DataRow i in list)
+                foreach (DataRow row in list)
                 {
 
-                    names.Add(i["NAME"].ToString());
-                    ids.Add(i["ID"].ToString());
+                    names.Add(row["NAME"].ToString());
+                    ids.Add(row["ID"].ToString());
                 }
                 this.ServiceType = string.Join(",", names);
                 this.Result = string.Join(",", ids);

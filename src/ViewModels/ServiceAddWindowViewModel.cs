@@ -399,8 +399,7 @@ namespace LineSetting.ViewModels
                         try
                         {
                             this.IsLoading = true;
-                            var cmdt = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse, true);
-                            e.Result = cmdt;
+                            e.Result = DataRequest.Query(sql, DataColumnUtils.IsSelectedDefaultFalse, true);
                         }
                         catch (Exception Ex)
                         {
@@ -487,7 +486,7 @@ namespace LineSetting.ViewModels
                 }
                 try
                 {
-                    var ids = new
+                    var entity = new
                     {
                       id=this.Id,
                       memo = this.Memo,
@@ -495,8 +494,8 @@ namespace LineSetting.ViewModels
                       system_Account = this.PaymentAccountName
 
                     };
-                    var props = (string)Newtonsoft.Json.JsonConvert.SerializeObject(ids);
-                    Result<int?> result = DataRequest.Post<int?>("/serviceProvider/transactionUpdate", props, 300000, true);
+                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(entity);
+                    Result<int?> result = DataRequest.Post<int?>("/serviceProvider/transactionUpdate", json, 300000, true);
                     if (result.Status == "success")
                     {
                         Utils.Toast.Show(Core.Proxy.Language.Get("Lang.UpdateSuccess"));

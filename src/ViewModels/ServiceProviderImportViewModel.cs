@@ -91,7 +91,7 @@ namespace LineSetting.ViewModels
                     {
                         ThreadPool.SetMinThreads(1, 1);
                         ThreadPool.SetMaxThreads(3, 3);
-                        CountdownEvent handler = new CountdownEvent(list.Count);
+                        CountdownEvent countdown = new CountdownEvent(list.Count);
                         foreach (var item in list)
                         {
                             var dic = DataRequest.QueryDictionary("select * from t_service_provider where name= ?", new object[] { item["Name"].ToString() });
@@ -102,7 +102,7 @@ namespace LineSetting.ViewModels
                                     item["RunStatus"] = 0;
                                     item["RunResult"] = Core.Proxy.Language.Get("Lang.Alert.Existed", "Lang.Permission.R_ServiceProvider");
                                 });
-                                handler.Signal();
+                                countdown.Signal();
                                 continue;
                             }
                             ThreadPool.QueueUserWorkItem(p =>
@@ -114,7 +114,7 @@ namespace LineSetting.ViewModels
                                     {
                                         CooperationState = 1;
                                     }
-                                    var serviceProviders = new
+                                    var serviceProvider = new
                                     {
                                         name = Converter.Convert<string>(item["Name"]),
                                         account = Converter.Convert<string>(item["Account"]),
@@ -126,13 +126,13 @@ namespace LineSetting.ViewModels
                                         cooperationState = CooperationState,
                                         memo = Converter.Convert<string>(item["Memo"])
                                                 };
-                                    if (string.IsNullOrWhiteSpace(serviceProviders.name))
+                                    if (string.IsNullOrWhiteSpace(serviceProvider.name))
                                     {
                                         System.Windows.MessageBox.Show(Core.Proxy.Language.Get("Lang.Alert.Required", "Lang.ServiceProvider"));
                                         return;
                                     }
-                                    var props = (string)Newtonsoft.Json.JsonConvert.SerializeObject(serviceProviders);
-                                    var result = DataRequest.Post<int?>("/serviceProvider/add", props, 300000, true);
+                                    var json = Newtonsoft.Json.JsonConvert.SerializeObject(serviceProvider);
+                                    var result = DataRequest.Post<int?>("/serviceProvider/add", json, 300000, true);
                                     System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                     {
                                         if (result.Status == "success")
@@ -157,11 +157,11 @@ namespace LineSetting.ViewModels
                                 }
                                 finally
                                 {
-                                    handler.Signal();
+                                    countdown.Signal();
                                 }
                             });
                         }
-                        handler.Wait();
+                        countdown.Wait();
                     });
                     threadCheck.Start();
                 }

@@ -249,11 +249,11 @@ namespace LineSetting.ViewModels
         /// </summary>
         public void Add()
         {
-            DataRow drv = Data.NewRow();
-            drv["Name"] = Language.Get("Lang.NewItem");
-            drv["ID"] = "0";
-            drv["COOPERATION_STATUS"] = 1;
-            Data.Rows.InsertAt(drv, 0);
+            DataRow newRow = Data.NewRow();
+            newRow["Name"] = Language.Get("Lang.NewItem");
+            newRow["ID"] = "0";
+            newRow["COOPERATION_STATUS"] = 1;
+            Data.Rows.InsertAt(newRow, 0);
             SelectedIndex = 0;
         }
         /// <summary>
@@ -280,8 +280,8 @@ namespace LineSetting.ViewModels
                         try
                         {
                             string json = JsonConvert.SerializeObject(ids);
-                            var t = DataRequest.Post<int?>("/serviceProvider/delete", json, 300000, true);
-                            if (t.Status == "success")
+                            var result = DataRequest.Post<int?>("/serviceProvider/delete", json, 300000, true);
+                            if (result.Status == "success")
                             {
                                 Toast.Show(Language.Get("Lang.DeleteSuccess"));
                                 foreach (var item in rows)
@@ -292,7 +292,7 @@ namespace LineSetting.ViewModels
                             }
                             else
                             {
-                                MessageBox.Show(Language.Get("Lang.DeleteFailed") + " " + t.Message);
+                                MessageBox.Show(Language.Get("Lang.DeleteFailed") + " " + result.Message);
                             }
                         }
                         catch (Exception ex)
@@ -319,7 +319,7 @@ namespace LineSetting.ViewModels
         {
             if (Id == 0 || Id == null)
             {
-                var t1 = new
+                var entity = new
                 {
                     name = Converter.Convert<string>(Name),
                     address = Converter.Convert<string>(Address),
@@ -333,27 +333,27 @@ namespace LineSetting.ViewModels
                     memo = Converter.Convert<string>(Memo)
                 };
                 //名称为空时直接返回
-                if (string.IsNullOrWhiteSpace(t1.name))
+                if (string.IsNullOrWhiteSpace(entity.name))
                 {
                     MessageBox.Show(Language.Get("Lang.Alert.Required", "Lang.ServiceProvider"));
                     return;
                 }
 
-                string json = JsonConvert.SerializeObject(t1);
-                Result<int?> t = DataRequest.Post<int?>("/serviceProvider/add", json, 300000, true);
-                if (t.Status == "success")
+                string json = JsonConvert.SerializeObject(entity);
+                Result<int?> result = DataRequest.Post<int?>("/serviceProvider/add", json, 300000, true);
+                if (result.Status == "success")
                 {
                     Toast.Show(Language.Get("Lang.SaveSuccess"));
                     Query();
                 }
                 else
                 {
-                    MessageBox.Show(Language.Get("Lang.SaveFailed") + " " + t.Message);
+                    MessageBox.Show(Language.Get("Lang.SaveFailed") + " " + result.Message);
                 }
             }
             else
             {
-                var t = new
+                var entity = new
                 {
                     id = Converter.Convert<int?>(Id),
                     state = 1,
@@ -368,15 +368,15 @@ namespace LineSetting.ViewModels
                     discount = Converter.Convert<decimal?>(Discount),
                     memo = Converter.Convert<string>(Memo)
                 };
-                if (t.id == null)
+                if (entity.id == null)
                 {
                     MessageBox.Show(Language.Get("Lang.Alert.Select", "Lang.ServiceProvider"));
                     return;
                 }
 
-                string json = JsonConvert.SerializeObject(t);
-                Result<int?> x = DataRequest.Post<int?>("/serviceProvider/update", json, 300000, true);
-                if (x.Status == "success")
+                string json = JsonConvert.SerializeObject(entity);
+                Result<int?> result = DataRequest.Post<int?>("/serviceProvider/update", json, 300000, true);
+                if (result.Status == "success")
                 {
                     Toast.Show(Language.Get("Lang.SaveSuccess"));
                     Row["NAME"] = Name;
@@ -392,7 +392,7 @@ namespace LineSetting.ViewModels
                 }
                 else
                 {
-                    MessageBox.Show(Language.Get("Lang.SaveFailed") + " " + x.Message);
+                    MessageBox.Show(Language.Get("Lang.SaveFailed") + " " + result.Message);
                 }
             }
         }
@@ -408,10 +408,10 @@ namespace LineSetting.ViewModels
             }
             try
             {
-                var t = new ServiceProviderPayDetail();
-                (t.DataContext as ServiceProviderPayDetailViewModel).ServiceId = Converter.Convert<int?>(Row["ID"]);
-                (t.DataContext as ServiceProviderPayDetailViewModel).ServiceName = Converter.Convert<string>(Row["NAME"]);
-                t.ShowDialog();
+                var window = new ServiceProviderPayDetail();
+                (window.DataContext as ServiceProviderPayDetailViewModel).ServiceId = Converter.Convert<int?>(Row["ID"]);
+                (window.DataContext as ServiceProviderPayDetailViewModel).ServiceName = Converter.Convert<string>(Row["NAME"]);
+                window.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -481,8 +481,8 @@ namespace LineSetting.ViewModels
         #region 业务逻辑
         public void Import()
         {
-            var t = new ServiceProviderImportWindow();
-            t.ShowDialog();
+            var window = new ServiceProviderImportWindow();
+            window.ShowDialog();
             Query();
         }
         #endregion 业务逻辑

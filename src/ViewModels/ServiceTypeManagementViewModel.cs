@@ -597,16 +597,16 @@ namespace LineSetting.ViewModels
 
         public void AddCost()
         {
-            AddCostWindow typeWindow = new AddCostWindow();
+            AddCostWindow costWindow = new AddCostWindow();
             if (Row == null || !Converter.Convert<int?>(Row["ID"]).HasValue)
             {
                 System.Windows.MessageBox.Show(Language.Get("Lang.Alert.FirstAdd", "Lang.Enum.OrderEditField.2"));
                 return;
             }
-            (typeWindow.DataContext as AddCostViewModel).ServeTypeId = Converter.Convert<int?>(Row["ID"]);
-            (typeWindow.DataContext as AddCostViewModel).OperType = "Add";
-            typeWindow.ShowDialog();
-            if (typeWindow.DialogResult == false)
+            (costWindow.DataContext as AddCostViewModel).ServeTypeId = Converter.Convert<int?>(Row["ID"]);
+            (costWindow.DataContext as AddCostViewModel).OperType = "Add";
+            costWindow.ShowDialog();
+            if (costWindow.DialogResult == false)
             {
                 SelectCost(Converter.Convert<int>(Row["ID"]));
             }
@@ -629,12 +629,12 @@ namespace LineSetting.ViewModels
                         return;
                     }
                 }
-                AddCostWindow typeWindow = new AddCostWindow();
-                (typeWindow.DataContext as AddCostViewModel).ServeTypeId = Converter.Convert<int?>(Row["ID"]);
-                (typeWindow.DataContext as AddCostViewModel).CostId = Converter.Convert<int?>(rows[0]["ID"]);
-                (typeWindow.DataContext as AddCostViewModel).OperType = "Mod";
-                typeWindow.ShowDialog();
-                if (typeWindow.DialogResult == false)
+                AddCostWindow costWindow = new AddCostWindow();
+                (costWindow.DataContext as AddCostViewModel).ServeTypeId = Converter.Convert<int?>(Row["ID"]);
+                (costWindow.DataContext as AddCostViewModel).CostId = Converter.Convert<int?>(rows[0]["ID"]);
+                (costWindow.DataContext as AddCostViewModel).OperType = "Mod";
+                costWindow.ShowDialog();
+                if (costWindow.DialogResult == false)
                 {
                     SelectCost(Converter.Convert<int>(Row["ID"]));
                 }
@@ -648,13 +648,13 @@ namespace LineSetting.ViewModels
         {
             try
             {
-                var rows = CostData.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList();
-                if (rows.Count > 0)
+                var ids = CostData.AsEnumerable().Where(i => bool.Parse(i["IsSelected"].ToString())).Select(i => i["ID"].ToString()).ToList();
+                if (ids.Count > 0)
                 {
                     if (System.Windows.MessageBox.Show(Language.Get("Lang.Alert.ConfirmDeleteSelected", "Lang.AllocationCost"), Language.Get("Lang.Title.Alert"), MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
                     {
                         List<object> list = new List<object>();
-                        foreach (var id in rows)
+                        foreach (var id in ids)
                         {
                             var item = new Dictionary<string, long>();
                             item.Add("id", long.Parse(id.ToString()));
@@ -754,7 +754,7 @@ namespace LineSetting.ViewModels
 
         public void SelectionChange()
         {
-            string str;
+            string apiConfig;
             if (this.Row != null)
             {
                 Id = Converter.Convert<int?>(Row["ID"]);
@@ -772,16 +772,16 @@ namespace LineSetting.ViewModels
                 {
                     IsCheck = true;
                 }
-                str = Converter.Convert<string>(Row["API_CONFIG"]);
+                apiConfig = Converter.Convert<string>(Row["API_CONFIG"]);
                 if (Converter.Convert<int?>(Row["ID"]) != null)
                 {
                     SelectCost(Converter.Convert<int?>(Row["ID"]));
                 }
-                if (!string.IsNullOrWhiteSpace(str))
+                if (!string.IsNullOrWhiteSpace(apiConfig))
                 {
                     try
                     {
-                        var connect = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(str);
+                        var connect = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(apiConfig);
                         if (ServiceProviderConnectionMessage != null && ServiceProviderConnectionMessage.PropertyList != null && connect != null)
                         {
                             foreach (var property in ServiceProviderConnectionMessage.PropertyList)

@@ -294,8 +294,7 @@ namespace LineSetting.ViewModels
 			{
                 try
                 {
-					string result = (selectWindow.DataContext as TrackNetworkSelectWindowViewModel).Result;
-					TrackNetwork = result;
+					TrackNetwork = (selectWindow.DataContext as TrackNetworkSelectWindowViewModel).Result;
 				}
 				catch(Exception e) { MessageBox.Show(e.Message); }
 			}
