@@ -95,31 +95,31 @@ namespace LineSetting.ViewModels
             set { _serviceProviderName = value; RaisePropertyChanged("ServiceProviderName"); }
         }
 
-        private bool _isDropDownOpensThree;
-        public bool IsDropDownOpensThree
+        private bool _isServiceProviderDropDownOpen;
+        public bool IsServiceProviderDropDownOpen
         {
             get
             {
-                return _isDropDownOpensThree;
+                return _isServiceProviderDropDownOpen;
             }
             set
             {
-                _isDropDownOpensThree = value;
-                RaisePropertyChanged("IsDropDownOpensThree");
+                _isServiceProviderDropDownOpen = value;
+                RaisePropertyChanged("IsServiceProviderDropDownOpen");
             }
         }
 
-        private bool _isDropDownOpensTwo;
-        public bool IsDropDownOpensTwo
+        private bool _isApiDropDownOpen;
+        public bool IsApiDropDownOpen
         {
             get
             {
-                return _isDropDownOpensTwo;
+                return _isApiDropDownOpen;
             }
             set
             {
-                _isDropDownOpensTwo = value;
-                RaisePropertyChanged("IsDropDownOpensTwo");
+                _isApiDropDownOpen = value;
+                RaisePropertyChanged("IsApiDropDownOpen");
             }
         }
 
@@ -332,17 +332,17 @@ namespace LineSetting.ViewModels
             }
         }
 
-        private string _mm;
-        public string Mm
+        private string _memo;
+        public string Memo
         {
             get
             {
-                return _mm;
+                return _memo;
             }
             set
             {
-                _mm = value;
-                RaisePropertyChanged("Mm");
+                _memo = value;
+                RaisePropertyChanged("Memo");
             }
         }
 
@@ -553,7 +553,7 @@ namespace LineSetting.ViewModels
             //新增
             if (Id == null)
             {
-                var row = new { name = Converter.Convert<string>(Name), memo = Converter.Convert<string>(Mm), apiCode = Converter.Convert<string>(Code), apiConfig = getConfig(), serviceProviderId = Converter.Convert<int?>(ServiceProviderId), priceCheck = IsCheck ? 1 : 0, priceId = PriceId };
+                var row = new { name = Converter.Convert<string>(Name), memo = Converter.Convert<string>(Memo), apiCode = Converter.Convert<string>(Code), apiConfig = getConfig(), serviceProviderId = Converter.Convert<int?>(ServiceProviderId), priceCheck = IsCheck ? 1 : 0, priceId = PriceId };
                 if (string.IsNullOrWhiteSpace(row.name))//检查非空字段是否有输入
                 {
                     System.Windows.MessageBox.Show(Language.Get("Lang.Alert.Required", "Lang.ServiceType"));
@@ -574,7 +574,7 @@ namespace LineSetting.ViewModels
             //修改
             else
             {
-                var row = new { id = Converter.Convert<int?>(Id), type = 1, name = Converter.Convert<string>(Name), memo = Converter.Convert<string>(Mm), apiCode = Converter.Convert<string>(Code), apiConfig = getConfig(), serviceProviderId = Converter.Convert<int?>(ServiceProviderId), priceCheck = IsCheck ? 1 : 0, priceId = PriceId };
+                var row = new { id = Converter.Convert<int?>(Id), type = 1, name = Converter.Convert<string>(Name), memo = Converter.Convert<string>(Memo), apiCode = Converter.Convert<string>(Code), apiConfig = getConfig(), serviceProviderId = Converter.Convert<int?>(ServiceProviderId), priceCheck = IsCheck ? 1 : 0, priceId = PriceId };
                 if (row.id == null)//检查是否选中
                 {
                     System.Windows.MessageBox.Show(Language.Get("Lang.Alert.Select", "Lang.ServiceType"));
@@ -723,7 +723,7 @@ namespace LineSetting.ViewModels
                 else
                 {
                     this.ServiceProviderData = ServiceProviderSaveData.Where(p => p.Name.Contains(ServiceProviderName)).ToList();
-                    IsDropDownOpensThree = true;
+                    IsServiceProviderDropDownOpen = true;
                 }
             }
             catch (Exception ex)
@@ -743,7 +743,7 @@ namespace LineSetting.ViewModels
                 else
                 {
                     this.ApiData = ApiSaveData.Where(p => p.Name.Contains(ApiName)).ToList();
-                    IsDropDownOpensTwo = true;
+                    IsApiDropDownOpen = true;
                 }
             }
             catch (Exception ex)
@@ -760,7 +760,7 @@ namespace LineSetting.ViewModels
                 Id = Converter.Convert<int?>(Row["ID"]);
                 Name = Converter.Convert<string>(Row["NAME"]);
                 Code = Converter.Convert<string>(Row["API_CODE"]);
-                Mm = Converter.Convert<string>(Row["MEMO"]);
+                Memo = Converter.Convert<string>(Row["MEMO"]);
                 ServiceProviderId = Converter.Convert<int?>(Row["SERVICE_PROVIDER_ID"]);
                 PriceList.Path = Converter.Convert<string>(Row["COST_PRICE_PATH"]);
                 PriceId = Converter.Convert<int?>(Row["PRICE_ID"]);
@@ -811,7 +811,7 @@ namespace LineSetting.ViewModels
                 Id = null;
                 Name = null;
                 Code = null;
-                Mm = null;
+                Memo = null;
                 ServiceProviderId = null;
                 ServiceProviderConnectionMessage = null;
             }
